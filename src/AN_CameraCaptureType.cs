@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+
+
+
+public enum AN_CameraCaptureType {
+	Thumbnail  = 0,
+	FullSizePhoto = 1
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class MoveTheTrain : MonoBehaviour {
+	
+	private float speed = 10; //the normal forward movement speed
+	
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		// Moves 10 units per second, scaled by frame time.
+		this.transform.Translate(this.transform.right * Time.deltaTime * speed);
+	}
+}
