@@ -53,7 +53,7 @@ public class MenuMainScript : MonoBehaviour
     void Start()
     {
 
-        clearLists();
+        MainScript.clearLists();
 
         cube = GameObject.Find("Cube");
         Train = GameObject.Find("Train");

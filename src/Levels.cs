@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// Build indexes of the scenes.
+public enum Levels {
+	Menu = 0
+}
