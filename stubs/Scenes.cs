@@ -196,7 +196,7 @@ public static class Scenes
 		}
 		Sound (Make ("Soundbox", null, 800, 0, 600), "train");
 		Sound (Make ("Soundbox2", null, 800, 0, 610), "train");
-		Make ("Alert", null, 800, 0, 620).AddComponent<MeshRenderer> ();
+		Make ("Alert", null, 238, 4, 305).AddComponent<MeshRenderer> ();
 		return new[] { Make ("spawn_point_up", null, UpLane, CarHeight, 252), Make ("spawn_point_down", null, DownLane, CarHeight, 326) };
 	}
 

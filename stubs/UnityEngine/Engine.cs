@@ -22,7 +22,7 @@ namespace UnityEngine
 		internal static Action<int> sceneBuilder;
 		static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)> ();
 		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo> ();
-		static string lastLine;
+		static string lastLog;
 
 		internal static int FrameRate { get { return Application.targetFrameRate > 0 ? Application.targetFrameRate : 30; } }
 
@@ -30,9 +30,11 @@ namespace UnityEngine
 		internal static void Report (string line)
 		{
 			// A script that logs the same line every frame is printed once.
-			if (line.StartsWith ("log: ") && line == lastLine)
-				return;
-			lastLine = line;
+			if (line.StartsWith ("log: ")) {
+				if (line == lastLog)
+					return;
+				lastLog = line;
+			}
 			Console.WriteLine (line);
 		}
 

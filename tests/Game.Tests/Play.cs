@@ -33,9 +33,9 @@ static class Play
 		return path;
 	}
 
-	/// <summary>What was printed after the last line that starts with the command.</summary>
-	public static string After (string output, string command)
+	/// <summary>What the i-th command printed (0: the start).</summary>
+	public static string Step (string output, int i)
 	{
-		return output.Substring (output.LastIndexOf ("> " + command));
+		return ("\n" + output).Split ("\n> ") [i];
 	}
 }
