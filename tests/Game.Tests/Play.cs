@@ -33,6 +33,20 @@ static class Play
 		return path;
 	}
 
+	static bool started;
+
+	/// <summary>The main menu, with the game run in this process.</summary>
+	public static void Menu ()
+	{
+		if (!started) {
+			UnityEngine.Engine.sceneBuilder = Scenes.Build;
+			UnityEngine.PlayerPrefs.Open (null);
+			started = true;
+		}
+		UnityEngine.Engine.LoadLevel (0);
+		UnityEngine.Engine.Step ();
+	}
+
 	/// <summary>What the i-th command printed (0: the start).</summary>
 	public static string Step (string output, int i)
 	{

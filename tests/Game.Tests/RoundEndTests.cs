@@ -4,18 +4,10 @@ using Xunit;
 /// <summary>How a campaign round ends, with the game run in this process from its first scene.</summary>
 public class RoundEndTests
 {
-	static bool started;
-
 	static void PlaySublevel (int subLevel)
 	{
-		if (!started) {
-			Engine.sceneBuilder = Scenes.Build;
-			PlayerPrefs.Open (null);
-			started = true;
-		}
 		// Every round is reached from the menu, as in the game.
-		Engine.LoadLevel (0);
-		Engine.Step ();
+		Play.Menu ();
 		GamePlay.level = 0;
 		GamePlay.subLevel = subLevel;
 		Engine.LoadLevel (MainScript.Scene [subLevel]);
