@@ -171,6 +171,6 @@ public static class Player
 		foreach (Component c in g.components.Skip (1))
 			Console.WriteLine ("  " + c.Describe ());
 		foreach (Transform child in t.children)
-			Console.WriteLine ("  child " + child.name);
+			Console.WriteLine ("  child " + child.name + ": rotation " + child.eulerAngles + (child.gameObject.activeInHierarchy ? "" : ", inactive"));
 	}
 }

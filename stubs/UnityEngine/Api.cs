@@ -132,7 +132,7 @@ namespace UnityEngine
 
 		public static int Range (int min, int max) { return max <= min ? min : source.Next (min, max); }
 
-		public static float Range (float min, float max) { return min + (float)source.NextDouble () * (max - min); }
+		public static float Range (float min, float max) { return min + (float)(source.Next () / (double)(int.MaxValue - 1)) * (max - min); }
 	}
 
 	public static class Debug
