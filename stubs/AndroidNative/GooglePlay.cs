@@ -30,7 +30,7 @@ public enum GPCollectionType
 
 public enum GP_RTM_PackageType
 {
-	RELIABLE, UNRELIABLE
+	RELIABLE
 }
 
 public enum GP_RTM_RoomStatus
@@ -40,7 +40,7 @@ public enum GP_RTM_RoomStatus
 
 public enum GP_RTM_ParticipantStatus
 {
-	STATUS_INVITED, STATUS_JOINED, STATUS_LEFT
+	STATUS_JOINED
 }
 
 public class GooglePlayConnectionResult
@@ -76,7 +76,7 @@ public class GooglePlayConnection : SA_Singleton<GooglePlayConnection>
 	void Dispatch (string name, object data)
 	{
 		foreach (KeyValuePair<string, Action<CEvent>> l in listeners.Where (l => l.Key == name).ToArray ())
-			l.Value (new CEvent { name = name, data = data });
+			l.Value (new CEvent { data = data });
 	}
 
 	public void connect ()
@@ -109,7 +109,6 @@ public class GPScore
 
 public class GPLeaderBoard
 {
-	public string id;
 	internal long best;
 
 	public GPScore GetCurrentPlayerScore (GPBoardTimeSpan span, GPCollectionType collection)
@@ -120,7 +119,6 @@ public class GPLeaderBoard
 
 public class GooglePlayerTemplate
 {
-	public string playerId;
 	public string name;
 }
 
@@ -147,7 +145,7 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 	/// <summary>Keeps the best score of each board.</summary>
 	public void SubmitScoreById (string id, long score)
 	{
-		GPLeaderBoard board = GetLeaderBoard (id) ?? (boards [id] = new GPLeaderBoard { id = id });
+		GPLeaderBoard board = GetLeaderBoard (id) ?? (boards [id] = new GPLeaderBoard ());
 		board.best = Math.Max (board.best, score);
 		Engine.Report ("leaderboard: " + score + " submitted to " + id);
 	}
@@ -161,7 +159,7 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 	public GooglePlayerTemplate GetPlayerById (string playerId)
 	{
 		GP_Partisipant p = GooglePlayRTM.instance.currentRoom.partisipants.FirstOrDefault (x => x.playerId == playerId);
-		return p == null ? null : new GooglePlayerTemplate { playerId = p.playerId, name = p.name };
+		return p == null ? null : new GooglePlayerTemplate { name = p.name };
 	}
 }
 

@@ -78,8 +78,7 @@ namespace UnityEngine
 					return false;
 			}
 			hit.collider = this;
-			hit.point = transform.localToWorldMatrix.MultiplyPoint (o + d * near);
-			hit.distance = Vector3.Distance (ray.origin, hit.point);
+			hit.distance = Vector3.Distance (ray.origin, transform.localToWorldMatrix.MultiplyPoint (o + d * near));
 			return true;
 		}
 
@@ -89,10 +88,8 @@ namespace UnityEngine
 	[Flags]
 	public enum RigidbodyConstraints
 	{
-		None = 0,
-		FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-		FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+		FreezePosition = 14,
+		FreezeAll = 126
 	}
 
 	public class Rigidbody : Component
@@ -105,7 +102,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Collider collider;
-		public GameObject gameObject { get { return collider.gameObject; } }
 	}
 
 	public class Texture : Object

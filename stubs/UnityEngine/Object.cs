@@ -41,8 +41,6 @@ namespace UnityEngine
 			GameObject g = o as GameObject ?? ((Component)o).gameObject;
 			g.kept = true;
 		}
-
-		public override string ToString () { return name; }
 	}
 
 	public sealed class GameObject : Object
@@ -57,10 +55,6 @@ namespace UnityEngine
 			this.name = name;
 			Attach (new Transform ());
 			Engine.objects.Add (this);
-		}
-
-		public GameObject () : this ("New Game Object")
-		{
 		}
 
 		public Transform transform { get { return (Transform)components [0]; } }
@@ -184,7 +178,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } }
 
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public Collider collider { get { return gameObject.collider; } }
