@@ -2,7 +2,6 @@
 // messages by name, runs coroutines, finds contacts between colliders, destroys objects and loads
 // scenes at the end of a frame. Time is game time: each frame is 1 / targetFrameRate seconds.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -17,7 +16,7 @@ namespace UnityEngine
 		internal static bool building;
 		internal static float time;
 		internal static int frame;
-		internal static int pendingLevel = -2;
+		internal static int? pendingLevel;
 		/// <summary>Builds the objects of a scene by its build index; set by the scene stand-in.</summary>
 		internal static Action<int> sceneBuilder;
 		static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)> ();
@@ -184,9 +183,9 @@ namespace UnityEngine
 			foreach (Object o in destroyQueue.ToArray ())
 				DestroyNow (o);
 			destroyQueue.Clear ();
-			if (pendingLevel != -2) {
-				int level = pendingLevel;
-				pendingLevel = -2;
+			if (pendingLevel.HasValue) {
+				int level = pendingLevel.Value;
+				pendingLevel = null;
 				LoadLevel (level);
 			}
 		}
