@@ -54,6 +54,7 @@ public class LevelManager : MonoBehaviour {
 		GamePlay.level = level;
 		GamePlay.subLevel = subLevel;
 		LoadingCamera.transform.localScale = new Vector3 (1, 1, 1);
+		MainScript.resetValues ();
 		Application.LoadLevel (MainScript.Scene [subLevel]);
 	}
 }

@@ -115,6 +115,7 @@ public class MainScript : MonoBehaviour
                 previousHigh = highscore [GamePlay.subLevel];
             } else {
                 highscore [GamePlay.subLevel] = 0;
+                previousHigh = 0;
             }
         }
 
@@ -488,6 +489,7 @@ public class MainScript : MonoBehaviour
 					}else if(Score == opponent_score){
 						multi_game_end_state = 5;
 					}
+					FirstMenu.themeMusic.GetComponent<MultiScript>().SendHello("end");
 				}
 			}
     }

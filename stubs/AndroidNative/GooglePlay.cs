@@ -221,8 +221,22 @@ public class GooglePlayRTM : SA_Singleton<GooglePlayRTM>
 		currentRoom.partisipants.AddRange (members);
 	}
 
+	/// <summary>The service makes no room for a player who is not signed in.</summary>
+	bool SignedOut ()
+	{
+		if (GooglePlayConnection.state == GPConnectionState.STATE_CONNECTED)
+			return false;
+		Engine.Later (() => {
+			if (ActionRoomCreated != null)
+				ActionRoomCreated (GP_GamesStatusCodes.STATUS_NETWORK_ERROR);
+		});
+		return true;
+	}
+
 	public void FindMatch (int minPlayers, int maxPlayers, int playerGroup)
 	{
+		if (SignedOut ())
+			return;
 		Engine.Later (() => {
 			NewRoom (GP_RTM_RoomStatus.ROOM_STATUS_WAITING);
 			Engine.Report ("room: created, waiting for the other player");
@@ -270,6 +284,8 @@ public class GooglePlayRTM : SA_Singleton<GooglePlayRTM>
 
 	public void AcceptInviteToRoom (string invitationId)
 	{
+		if (SignedOut ())
+			return;
 		Engine.Later (() => {
 			NewRoom (GP_RTM_RoomStatus.ROOM_STATUS_ACTIVE, Joined (invitationId));
 			Engine.Report ("room: joined the room of " + invitationId);

@@ -100,6 +100,23 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void AMapsFirstBestIsANewHighScoreAfterAnotherMapsBest ()
+	{
+		string prefs = Play.NewPrefs ("High_Score0=20\n");
+		string output = Play.Run ("tap StartButton; tap Map1; wait 1; key Escape; key Escape; wait 1; tap StartButton; tap Map2; wait 1; " + OpenAll + "; wait 90; show", prefs, seed: 4);
+		Assert.Contains ("text Text_Info: New High Score! 1", Play.Step (output, 15));
+		Assert.Contains ("High_Score1=1", File.ReadAllText (prefs));
+	}
+
+	[Fact]
+	public void ALevelChosenAfterACrashOnTheMenusCrossingRuns ()
+	{
+		string output = Play.Run (OpenAll + "; wait 60; tap StartButton; tap Level1; wait 15; show");
+		Assert.Contains ("data sent: lost (to nobody)", Play.Step (output, 5));
+		Assert.Contains ("text feed_timeleft: 65", Play.Step (output, 9));
+	}
+
+	[Fact]
 	public void ABestScoreOnlyRises ()
 	{
 		string prefs = Play.NewPrefs ("High_Score0=50\n");

@@ -95,6 +95,22 @@ public class MultiTests
 	}
 
 	[Fact]
+	public void TheirEndBeforeTimeUpIsAnsweredWithOursAtTimeUp ()
+	{
+		string output = Play.Run (Match + "; peer send 1; peer send end; wait 180; show");
+		Assert.Contains ("data sent: end", Play.Step (output, 11));
+		Assert.Contains ("text Text_Info: Your opponent scored more than you", Play.Step (output, 12));
+	}
+
+	[Fact]
+	public void OfflineNoRoomIsMadeAndTheFailureIsToasted ()
+	{
+		string output = Play.Run ("tap StartButtonMulti; tap StartButton; wait 1", options: "--offline");
+		Assert.Contains ("toast: Failed, Please check your Internet Connection !", Play.Step (output, 3));
+		Assert.DoesNotContain ("room: created", output);
+	}
+
+	[Fact]
 	public void HowBackButtonLeavesTheRoom ()
 	{
 		string output = Play.Run ("tap StartButtonMulti; tap StartButton; wait 1; tap HowBackButton; wait 1");
