@@ -107,6 +107,10 @@ public class FirstMenu : MonoBehaviour
 		}
 	}
 
+	void OnDestroy () {
+		GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
+	}
+
 	void ActionConnectionResultReceived (GooglePlayConnectionResult result) {
 		
 		if(result.IsSuccess) {

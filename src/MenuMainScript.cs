@@ -91,14 +91,14 @@ public class MenuMainScript : MonoBehaviour
                 if (a == 0)
                 {
 
-                    if (pre_down.Count < 2)
+                    if (MainScript.pre_down.Count < 2)
                     {
                         createCar( a);
                     }
                 }
                 else
                 {
-                    if (pre_up.Count < 2)
+                    if (MainScript.pre_up.Count < 2)
                     {
                         createCar(a);
                     }

@@ -12,6 +12,6 @@ public class MoveTheTrain : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Moves 10 units per second, scaled by frame time.
-		this.transform.Translate(this.transform.right * Time.deltaTime * speed);
+		this.transform.Translate(Vector3.right * Time.deltaTime * speed);
 	}
 }

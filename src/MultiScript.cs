@@ -30,6 +30,21 @@ public class MultiScript : AndroidNativeExampleBase {
 		GooglePlayRTM.ActionDataRecieved += OnGCDataReceived;
 	}
 	
+	void OnDestroy () {
+		GooglePlayRTM.ActionInvitationReceived -= OnInvite;
+		GooglePlayRTM.ActionRoomCreated -= OnRoomCreated;
+		GooglePlayRTM.ActionInvitationBoxUIClosed -= OnInviteClosed;
+		GooglePlayRTM.ActionWatingRoomIntentClosed -= OnWaitingRoomClosed;
+		GooglePlayRTM.ActionDisconnectedFromRoom -= OnDisconnectedFromRoom;
+		GooglePlayRTM.ActionLeftRoom -= OnRoomLeft;
+		
+		GooglePlayConnection.instance.removeEventListener ("player_connected", OnPlayerConnected);
+		GooglePlayConnection.instance.removeEventListener ("player_disconnected", OnPlayerDisconnected);
+		GooglePlayConnection.instance.removeEventListener("connection_result_received", OnConnectionResult);
+		
+		GooglePlayRTM.ActionDataRecieved -= OnGCDataReceived;
+	}
+	
 	public void ConncetButtonPress () {
 		Debug.Log ("GooglePlayManager State  -> " + GooglePlayConnection.state.ToString());
 		if (GooglePlayConnection.state ==GPConnectionState.STATE_CONNECTED) {
@@ -102,7 +117,7 @@ public class MultiScript : AndroidNativeExampleBase {
 				
 				GooglePlayerTemplate template = GooglePlayManager.instance.GetPlayerById(p.playerId);
 				
-				str = str + "\nn:" + template.name;
+				str = str + "\nn:" + (template != null ? template.name : p.name);
 				
 				i++;
 			}

@@ -40,7 +40,7 @@ public class train : MonoBehaviour {
 		trainAudio = GetComponentsInChildren<AudioSource>();
 		horn_clip = trainAudio[1];
 		
-		switch(MainScript.GameLevel[GamePlay.level]){
+		switch(MainScript.GameLevel[GamePlay.subLevel]){
 			case 1: trainHeight = 2.343752f; break;
 			case 2: trainHeight = 2.314816f; break;
 			case 3: trainHeight = 2.343752f; break;

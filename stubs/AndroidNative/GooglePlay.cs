@@ -61,22 +61,36 @@ public class GooglePlayConnection : SA_Singleton<GooglePlayConnection>
 	internal static bool offline;
 	public static GPConnectionState state = GPConnectionState.STATE_DISCONNECTED;
 	public static event Action<GooglePlayConnectionResult> ActionConnectionResultReceived;
-	readonly List<KeyValuePair<string, Action<CEvent>>> listeners = new List<KeyValuePair<string, Action<CEvent>>> ();
+	readonly List<KeyValuePair<string, Delegate>> listeners = new List<KeyValuePair<string, Delegate>> ();
 
 	public void addEventListener (string name, Action handler)
 	{
-		addEventListener (name, e => handler ());
+		listeners.Add (new KeyValuePair<string, Delegate> (name, handler));
 	}
 
 	public void addEventListener (string name, Action<CEvent> handler)
 	{
-		listeners.Add (new KeyValuePair<string, Action<CEvent>> (name, handler));
+		listeners.Add (new KeyValuePair<string, Delegate> (name, handler));
+	}
+
+	public void removeEventListener (string name, Action handler)
+	{
+		listeners.Remove (new KeyValuePair<string, Delegate> (name, handler));
+	}
+
+	public void removeEventListener (string name, Action<CEvent> handler)
+	{
+		listeners.Remove (new KeyValuePair<string, Delegate> (name, handler));
 	}
 
 	void Dispatch (string name, object data)
 	{
-		foreach (KeyValuePair<string, Action<CEvent>> l in listeners.Where (l => l.Key == name).ToArray ())
-			l.Value (new CEvent { data = data });
+		foreach (KeyValuePair<string, Delegate> l in listeners.Where (l => l.Key == name).ToArray ()) {
+			if (l.Value is Action handler)
+				handler ();
+			else
+				((Action<CEvent>)l.Value) (new CEvent { data = data });
+		}
 	}
 
 	public void connect ()

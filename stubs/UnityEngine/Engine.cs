@@ -197,6 +197,7 @@ namespace UnityEngine
 				if (c is Transform)
 					o = c.gameObject;
 				else {
+					Send (c, "OnDestroy");
 					c.destroyed = true;
 					c.gameObject.components.Remove (c);
 					return;
@@ -205,6 +206,8 @@ namespace UnityEngine
 			GameObject g = (GameObject)o;
 			foreach (Transform child in g.transform.children.ToArray ())
 				DestroyNow (child.gameObject);
+			foreach (Component part in g.components.ToArray ())
+				Send (part, "OnDestroy");
 			g.destroyed = true;
 			foreach (Component part in g.components)
 				part.destroyed = true;

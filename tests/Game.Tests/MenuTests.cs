@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class MenuTests
@@ -59,6 +60,13 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void ASecondOfflineVisitOfTheMenuToastsTheFailedLoginOnce ()
+	{
+		string output = Play.Run ("wait 1; tap StartButton; key Escape; wait 1", options: "--offline");
+		Assert.Single (Regex.Matches (Play.Step (output, 4), "toast: Login Failed"));
+	}
+
+	[Fact]
 	public void MultiplayerLoadsTheMultiplayerMenu ()
 	{
 		Assert.Contains ("scene loaded: MultiMenu", Play.Run ("tap StartButtonMulti"));
@@ -67,10 +75,13 @@ public class MenuTests
 	[Fact]
 	public void TheBackgroundSendsCarsToTheBarriersAndTrainsWithTheirAlert ()
 	{
-		string output = Play.Step (Play.Run ("wait 25; show"), 2);
-		Assert.Matches ("object carr1 at \\((247, 2.5, 314.8|253, 2.5, 267.2)\\)", output);
-		Assert.Contains ("object DupTrain_", output);
-		Assert.Contains ("object Alert(Clone)", output);
+		string output = Play.Run ("wait 25; show; wait 95; show");
+		string shown = Play.Step (output, 2);
+		Assert.Matches ("object carr1 at \\((247, 2.5, 314.8|253, 2.5, 267.2)\\)", shown);
+		Assert.Contains ("object DupTrain_", shown);
+		Assert.Contains ("object Alert(Clone)", shown);
+		// At the closed barriers no more than two cars a lane wait.
+		Assert.Equal (4, Regex.Matches (Play.Step (output, 4), "object carr1 ").Count);
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
 using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 public class SceneComponentTests
@@ -57,5 +58,14 @@ public class SceneComponentTests
 		string output = Play.Run ("show SceneryTrain; wait 1; show SceneryTrain");
 		Assert.Contains ("SceneryTrain: position (0.33, 2, 400)", Play.Step (output, 1));
 		Assert.Contains ("SceneryTrain: position (10.33, 2, 400)", Play.Step (output, 3));
+
+		// Turned the other way, it goes the way it faces.
+		Play.Menu ();
+		Transform train = GameObject.Find ("SceneryTrain").transform;
+		train.eulerAngles = new Vector3 (0, 180, 0);
+		float x = train.position.x;
+		for (int i = 0; i < 30; i++)
+			Engine.Step ();
+		Assert.Equal (x - 10, train.position.x, 2);
 	}
 }
