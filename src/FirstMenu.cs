@@ -55,7 +55,7 @@ public class FirstMenu : MonoBehaviour
 		LikeButton = GameObject.Find ("LikeButton");
 		
 		
-		MainScript.game_state = 0;
+		MainScript.game_state = Constant.IN_GAME_STATE;
 		LoadingCamera= GameObject.Find("Loading Camera");		
 		// Zero scale hides the loading camera; it is set back to 1 just before each LoadLevel so
 		// it shows during the load.

@@ -53,7 +53,7 @@ public class Gate : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		if (MainScript.game_state == 0) {	
+		if (MainScript.game_state == Constant.IN_GAME_STATE) {	
 			r=Camera.main.ScreenPointToRay(Input.mousePosition);
 			// Only colliders on layer 13 within 100 units count as barrier taps, and only while
 			// game_state is 0.

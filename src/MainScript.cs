@@ -282,7 +282,7 @@ public class MainScript : MonoBehaviour
 			text_time.text = "Time Left:" + timming;
 		}
 		
-        if (game_state == 0)
+        if (game_state == Constant.IN_GAME_STATE)
         {
 
 			if (GamePlay.level == 2) {
@@ -466,28 +466,28 @@ public class MainScript : MonoBehaviour
 		}
         if (GamePlay.level == 0) {
 		if (carcount <= 0) {
-			game_state = 1;
-			HUDScript.won = 2;
+			game_state = (int)GameState.Running;
+			HUDScript.won = (int)WinOrLose.Win;
 		} else{
-			game_state = 1;
-			HUDScript.won = 1;
+			game_state = (int)GameState.Running;
+			HUDScript.won = (int)WinOrLose.Lose;
 			}
 		} else if (GamePlay.level == 1) {
-			game_state = 2;
+			game_state = (int)GameState.Over;
 		} else if (GamePlay.level == 2)
         {
-            game_state = 3;
+            game_state = (int)GameState.MultiOver;
 				if(multi_game_end_state == 0){
 					FirstMenu.themeMusic.GetComponent<MultiScript>().SendHello("end");
-				}else if(multi_game_end_state == 1){
+				}else if(multi_game_end_state == (int)MultiGameEndState.OppCrash){
 					MultiMenu.setScore(MultiMenu.getScore() + 1);
 					
-				}else if (multi_game_end_state == 2) {
+				}else if (multi_game_end_state == (int)MultiGameEndState.OppWin) {
 					if(Score > opponent_score){
 						MultiMenu.setScore(MultiMenu.getScore() + 1);
-						multi_game_end_state = 3;
+						multi_game_end_state = (int)MultiGameEndState.PlayerWin;
 					}else if(Score == opponent_score){
-						multi_game_end_state = 5;
+						multi_game_end_state = (int)MultiGameEndState.Tie;
 					}
 					FirstMenu.themeMusic.GetComponent<MultiScript>().SendHello("end");
 				}
@@ -505,7 +505,7 @@ public class MainScript : MonoBehaviour
 
         Move.hit = false;
 
-        game_state = 0;
+        game_state = Constant.IN_GAME_STATE;
 
         carcount = Car_Count[GamePlay.subLevel];
         Application.LoadLevel(Scene[GamePlay.subLevel]);
@@ -523,7 +523,7 @@ public class MainScript : MonoBehaviour
         HUDScript.ReportCamera.transform.localScale = new Vector3(0, 0, 0);
         HUDScript.LoadingCamera.transform.localScale = new Vector3(1, 1, 1);
 
-        game_state = 0;
+        game_state = Constant.IN_GAME_STATE;
         Move.hit = false;
 
         carcount = Car_Count[GamePlay.subLevel];
@@ -539,7 +539,7 @@ public class MainScript : MonoBehaviour
             HUDScript.ReportCamera.transform.localScale = new Vector3(0, 0, 0);
             HUDScript.LoadingCamera.transform.localScale = new Vector3(1, 1, 1);
 
-            game_state = 0;
+            game_state = Constant.IN_GAME_STATE;
             Move.hit = false;
         } catch (System.Exception e) { }
     }

@@ -80,7 +80,7 @@ public class MenuMainScript : MonoBehaviour
     void Update()
     {
 
-        if (game_state == 0)
+        if (game_state == Constant.IN_GAME_STATE)
         {
             HUDScript.ReportCamera.transform.localScale = new Vector3(0, 0, 0);
 

@@ -24,7 +24,7 @@ public class MenuTrain : MonoBehaviour
 
     void Update()
     {
-        if (MainScript.game_state == 0)
+        if (MainScript.game_state == Constant.IN_GAME_STATE)
         {
             transform.position = new Vector3(transform.position.x + speed * TrainSpeed[GamePlay.subLevel] * Time.deltaTime, 2f, transform.position.z);
 

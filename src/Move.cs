@@ -69,7 +69,7 @@ public class Move : MonoBehaviour {
 												MainScript.RemoveInList (this.gameObject, MainScript.mid_down);
 												// Each car scores once, only while game_state is 0,
 												// since it never returns to state 1.
-												if (MainScript.game_state == 0) {
+												if (MainScript.game_state == Constant.IN_GAME_STATE) {
 													MainScript.Score++;
 													MainScript.carcount--;
 
@@ -124,7 +124,7 @@ public class Move : MonoBehaviour {
 												state_up = 2;
 												MainScript.post_up.Add (this.gameObject);
 												MainScript.RemoveInList (this.gameObject, MainScript.mid_up);
-												if (MainScript.game_state == 0) {
+												if (MainScript.game_state == Constant.IN_GAME_STATE) {
 													MainScript.Score++;
 													MainScript.carcount--;
 
@@ -165,8 +165,8 @@ public class Move : MonoBehaviour {
 				// Clears only the position locks, so the hit car can be pushed while rotation
 				// stays frozen.
 				rigidbody.constraints = ~RigidbodyConstraints.FreezePosition;
-				// Only a train hit sets 4 and sends "lost". A gate hit just ends the game.
-				MainScript.multi_game_end_state = 4;
+				// Only a train hit sets PlayerCrash and sends "lost". A gate hit just ends the game.
+				MainScript.multi_game_end_state = (int)MultiGameEndState.PlayerCrash;
 				MainScript.endGame();
 				FirstMenu.themeMusic.GetComponent<MultiScript>().SendHello("lost");
 			}

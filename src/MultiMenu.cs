@@ -55,7 +55,7 @@ public class MultiMenu : MonoBehaviour {
 		Debug.Log ("scene"+Application.loadedLevelName);
 		Debug.Log(""+ MenuButtons2.name);
 
-		MainScript.game_state = 0;
+		MainScript.game_state = Constant.IN_GAME_STATE;
 
 		LoadingCamera =GameObject.Find("Loading Camera");
 		LoadingCamera.transform.localScale = new Vector3(0,0,0);
@@ -266,9 +266,9 @@ public class MultiMenu : MonoBehaviour {
 	
 	public static void discoonnectedFromRoom(){
 		if (Application.loadedLevelName == "MultiScene"){
-			if (MainScript.game_state == 0){
+			if (MainScript.game_state == Constant.IN_GAME_STATE){
 				if (MainScript.Score > MainScript.opponent_score){
-					MainScript.multi_game_end_state = 3;
+					MainScript.multi_game_end_state = (int)MultiGameEndState.PlayerWin;
 					MainScript.endGame();
 				}
 				else{

@@ -266,30 +266,30 @@ public class MultiScript : AndroidNativeExampleBase {
 		}
 		//lost game , lost state
 		else if (str == "lost"){
-			// The opponent sent "lost" while game_state is 0, so this side records end state 1 and
+			// The opponent sent "lost" while game_state is 0, so this side records OppCrash and
 			// ends the game at once.
-			if (MainScript.game_state == 0) {
-				MainScript.multi_game_end_state = 1;
+			if (MainScript.game_state == Constant.IN_GAME_STATE) {
+				MainScript.multi_game_end_state = (int)MultiGameEndState.OppCrash;
 				MainScript.endGame();
 			}
 		}
 		//time out
 		else if (str == "end"){
-			if (MainScript.game_state == 0) {
-				MainScript.multi_game_end_state = 2;
+			if (MainScript.game_state == Constant.IN_GAME_STATE) {
+				MainScript.multi_game_end_state = (int)MultiGameEndState.OppWin;
 			}else {
 				// The result is settled only once. A later "end" while multi_game_end_state is
 				// already nonzero changes nothing, so the match score can't be raised twice.
 				if (MainScript.multi_game_end_state == 0) {
-					// Example: Score 12 against opponent_score 9 gives state 3 and adds one to the
-					// match score, 9 against 9 gives draw state 5, and 8 against 9 gives state 2.
+					// Example: Score 12 against opponent_score 9 gives PlayerWin and adds one to the
+					// match score, 9 against 9 gives Tie, and 8 against 9 gives OppWin.
 					if (MainScript.Score > MainScript.opponent_score) {
 						MultiMenu.setScore(MultiMenu.getScore()+1);
-						MainScript.multi_game_end_state = 3;
-					}else if (MainScript.Score == MainScript.opponent_score) { //dram
-						MainScript.multi_game_end_state = 5;
+						MainScript.multi_game_end_state = (int)MultiGameEndState.PlayerWin;
+					}else if (MainScript.Score == MainScript.opponent_score) {
+						MainScript.multi_game_end_state = (int)MultiGameEndState.Tie;
 					}else {
-						MainScript.multi_game_end_state = 2; //lose
+						MainScript.multi_game_end_state = (int)MultiGameEndState.OppWin;
 					}
 				}
 			}

@@ -55,7 +55,7 @@ public class TrainManager : MonoBehaviour {
 	
 
 	void Update () {
-		if (MainScript.game_state == 0)
+		if (MainScript.game_state == Constant.IN_GAME_STATE)
 		{
 			total_tracks = MainScript.GameLevel[GamePlay.subLevel];
 			if (timer + time_interval < Time.realtimeSinceStartup)

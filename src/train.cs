@@ -51,7 +51,7 @@ public class train : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (MainScript.game_state == 0 || MainScript.game_state == 1 || MainScript.game_state == 2)
+		if (MainScript.game_state == Constant.IN_GAME_STATE || MainScript.game_state == (int)GameState.Running || MainScript.game_state == (int)GameState.Over)
 		{
 			if (GamePlay.level == 0){
 				this.transform.Translate(this.transform.right * (speed * TrainSpeed[GamePlay.subLevel] * Time.deltaTime));
