@@ -255,54 +255,54 @@ public class Gate : MonoBehaviour
 	
 	/// <summary>
 	/// The collider is off during the swing so taps cannot start a second swing on the same
-	/// barrier. Steps of 2 degrees a frame end only on exact equality, so a and b must differ by an
-	/// even amount; 178 to 252 takes 37 frames.
+	/// barrier. Steps of 2 degrees a frame end only on exact equality, so startAngle and endAngle must
+	/// differ by an even amount; 178 to 252 takes 37 frames.
 	/// </summary>
-	IEnumerator RotateSignal(GameObject g, float a, float b, int gatestate,int y, string s)
+	IEnumerator RotateSignal(GameObject g, float startAngle, float endAngle, int gatestate,int y, string gateName)
 	{
 		
 		g.gameObject.collider.enabled=false;
-		float val= a;
-		if(a>b)
+		float angle= startAngle;
+		if(startAngle>endAngle)
 		{
-			while(val!=b)
+			while(angle!=endAngle)
 			{
-				g.transform.eulerAngles=new Vector3(val,y,0);
-				val-=2;
+				g.transform.eulerAngles=new Vector3(angle,y,0);
+				angle-=2;
 				yield return null;
 				
 			}
 		}
-		else if(a<b)
+		else if(startAngle<endAngle)
 		{
-			while(val!=b)
+			while(angle!=endAngle)
 			{
-				g.transform.eulerAngles=new Vector3(val,y,0);
-				val+=2;
+				g.transform.eulerAngles=new Vector3(angle,y,0);
+				angle+=2;
 				yield return null;
 				
 			}
 		}
-		// s picks the static state to set; any other name leaves the collider disabled.
-		if(s=="StartGateRight")
+		// gateName picks the static state to set; any other name leaves the collider disabled.
+		if(gateName=="StartGateRight")
 		{
 			g.gameObject.collider.enabled=true;
 			StartGateRight=gatestate;
 			
 		}
-		else if(s=="StartGateLeft")
+		else if(gateName=="StartGateLeft")
 		{
 			g.gameObject.collider.enabled=true;
 			StartGateLeft=gatestate;
 			
 		}
-		else if(s=="EndGateRight")
+		else if(gateName=="EndGateRight")
 		{
 			g.gameObject.collider.enabled=true;
 			EndGateRight=gatestate;
 			
 		}
-		else if(s=="EndGateLeft")
+		else if(gateName=="EndGateLeft")
 		{
 			g.gameObject.collider.enabled=true;
 			EndGateLeft=gatestate;

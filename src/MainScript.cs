@@ -22,7 +22,7 @@ public class MainScript : MonoBehaviour
 	public GameObject spawn_point_down;
 
     private float timer;
-    private float temp_duration;
+    private float spawn_interval;
 
 
     //GAME HUD
@@ -40,8 +40,8 @@ public class MainScript : MonoBehaviour
 
     //game varaible
     public static int Score;
-    public static float times;
-    public static float timming;
+    public static float start_time;
+    public static float time_left;
     public static int level;
     public static int carcount;
 
@@ -65,7 +65,7 @@ public class MainScript : MonoBehaviour
     public static int[] Scene = new int[] { 3, 4, 5, 6, 3, 4, 5, 3, 4, 6, 
         4, 5, 6, 4, 3, 5, 4, 6, 4, 5, 3, 
         4, 6, 5, 6, 3, 5, 4 };
-    public static int[] GameLevel = new int[] { 1, 2, 3, 4, 1, 2, 3, 1, 2, 4, 
+    public static int[] Track_Count = new int[] { 1, 2, 3, 4, 1, 2, 3, 1, 2, 4, 
         2, 3, 4, 2, 1, 3, 2, 4, 2, 3, 1, 
         2, 4, 3, 4, 1, 3, 2 };
     public static int[] Time_limit = new int[] { 80, 60, 60, 60, 60, 60, 80, 80, 80, 80,
@@ -147,7 +147,7 @@ public class MainScript : MonoBehaviour
 
         cube = GameObject.Find("Cube");
 
-        TrainManager.total_tracks = GameLevel[GamePlay.subLevel];
+        TrainManager.total_tracks = Track_Count[GamePlay.subLevel];
         Train_Signal_left = new GameObject[TrainManager.total_tracks];
         Train_Signal_right = new GameObject[TrainManager.total_tracks];
         for (int i = 0; i < TrainManager.total_tracks; i++)
@@ -156,7 +156,7 @@ public class MainScript : MonoBehaviour
             Train_Signal_right[i] = GameObject.Find("Train_Right_Alert" + i);
         }
 
-        times = Time.realtimeSinceStartup;
+        start_time = Time.realtimeSinceStartup;
 
         carcount = Car_Count[GamePlay.subLevel];
         if (GamePlay.level >= 1)
@@ -232,12 +232,12 @@ public class MainScript : MonoBehaviour
             if (Input.GetKeyUp(KeyCode.Escape))
             {
                 backstate = 1;
-                timer2 = Time.realtimeSinceStartup;
+                back_timer = Time.realtimeSinceStartup;
             }
         }
         else if (backstate == 1)
         {
-            if (Time.realtimeSinceStartup < timer2 + 2 || (timer2 + 1) > Time.realtimeSinceStartup)
+            if (Time.realtimeSinceStartup < back_timer + 2 || (back_timer + 1) > Time.realtimeSinceStartup)
             {
                 if (Input.GetKeyUp(KeyCode.Escape))
                 {
@@ -262,7 +262,7 @@ public class MainScript : MonoBehaviour
                     Application.LoadLevel("MenuFinal");
                 }
             }
-            if (Time.realtimeSinceStartup > (timer2) + 2) backstate = 0;
+            if (Time.realtimeSinceStartup > (back_timer) + 2) backstate = 0;
         }
 
         if (GamePlay.level == 1) {
@@ -272,26 +272,26 @@ public class MainScript : MonoBehaviour
 			text_time.text = " " + highscore[GamePlay.subLevel];
 		}else if (GamePlay.level == 0) {
 			text_level.text = string.Empty + (GamePlay.subLevel+1);
-			text_time.text = string.Empty + timming;
+			text_time.text = string.Empty + time_left;
 			if (Score <= Car_Count[GamePlay.subLevel])
 			{
             text_cars.text = " " + Score;
 			}
 		} else if (GamePlay.level == 2) {
 			text_cc.text = "Your Score:" + Score + "  Opponent Score:" + opponent_score;
-			text_time.text = "Time Left:" + timming;
+			text_time.text = "Time Left:" + time_left;
 		}
 		
         if (game_state == Constant.IN_GAME_STATE)
         {
 
 			if (GamePlay.level == 2) {
-				temp_duration = 2;
+				spawn_interval = 2;
 			}
 			else {
-				temp_duration = Duration[GamePlay.subLevel];
+				spawn_interval = Duration[GamePlay.subLevel];
 			}
-            if (Time.realtimeSinceStartup - timer > temp_duration)
+            if (Time.realtimeSinceStartup - timer > spawn_interval)
             {
                 select_direction = Random.Range(0, 2);
                 select_texture = Random.Range(1, 4);
@@ -312,8 +312,8 @@ public class MainScript : MonoBehaviour
 
             }
             if (GamePlay.level == 0) {
-                timming = (int)(Time_limit[GamePlay.subLevel] - (Time.realtimeSinceStartup - times));
-				if (times + Time_limit [GamePlay.subLevel] < Time.realtimeSinceStartup) {
+                time_left = (int)(Time_limit[GamePlay.subLevel] - (Time.realtimeSinceStartup - start_time));
+				if (start_time + Time_limit [GamePlay.subLevel] < Time.realtimeSinceStartup) {
 				
 					endGame ();
 				}
@@ -324,8 +324,8 @@ public class MainScript : MonoBehaviour
 
 			} else if (GamePlay.level == 2) {
 
-				timming = (int)(180 - (Time.realtimeSinceStartup - times));
-				if (times + 180 < Time.realtimeSinceStartup) {
+				time_left = (int)(180 - (Time.realtimeSinceStartup - start_time));
+				if (start_time + 180 < Time.realtimeSinceStartup) {
 					endGame ();
 				}
 
@@ -334,13 +334,13 @@ public class MainScript : MonoBehaviour
 		
     }
     
-    private float timer2;
-    public static bool CheckScore(int a)
+    private float back_timer;
+    public static bool CheckScore(int score)
 	{
-		if (a > highscore[GamePlay.subLevel])
+		if (score > highscore[GamePlay.subLevel])
 		{
-			highscore[GamePlay.subLevel] = a;
-			PlayerPrefs.SetInt("High_Score" + GamePlay.subLevel, a);
+			highscore[GamePlay.subLevel] = score;
+			PlayerPrefs.SetInt("High_Score" + GamePlay.subLevel, score);
 			return true;
 		}
 		return false;
@@ -498,7 +498,7 @@ public class MainScript : MonoBehaviour
     {
         clearLists();
 
-        times = Time.realtimeSinceStartup;
+        start_time = Time.realtimeSinceStartup;
 
         HUDScript.ReportCamera.transform.localScale = new Vector3(0, 0, 0);
         HUDScript.LoadingCamera.transform.localScale = new Vector3(1, 1, 1);
@@ -517,7 +517,7 @@ public class MainScript : MonoBehaviour
 
         Score = 0;
 
-        times = Time.realtimeSinceStartup;
+        start_time = Time.realtimeSinceStartup;
 
 
         HUDScript.ReportCamera.transform.localScale = new Vector3(0, 0, 0);
@@ -534,7 +534,7 @@ public class MainScript : MonoBehaviour
         try {
             clearLists();
             Score = 0; //Resetting the score
-            times = Time.realtimeSinceStartup; //restart the time here.
+            start_time = Time.realtimeSinceStartup; //restart the time here.
 
             HUDScript.ReportCamera.transform.localScale = new Vector3(0, 0, 0);
             HUDScript.LoadingCamera.transform.localScale = new Vector3(1, 1, 1);

@@ -27,8 +27,8 @@ public class MenuMainScript : MonoBehaviour
     public static GameObject[] Train_Signal_left;
 
     public static int Score;
-    public static float times;
-    public static float timming;
+    public static float start_time;
+    public static float time_left;
     public static int level;
     public static int carcount;
 
@@ -59,7 +59,7 @@ public class MenuMainScript : MonoBehaviour
         Train = GameObject.Find("Train");
         train_spawn = GameObject.Find("train_spawn");
 
-        TrainManager.total_tracks = MainScript.GameLevel[GamePlay.subLevel];
+        TrainManager.total_tracks = MainScript.Track_Count[GamePlay.subLevel];
         Train_Signal_left = new GameObject[TrainManager.total_tracks];
         Train_Signal_right = new GameObject[TrainManager.total_tracks];
         for (int i = 0; i < TrainManager.total_tracks; i++)
@@ -69,7 +69,7 @@ public class MenuMainScript : MonoBehaviour
 
         }
 
-        times = Time.realtimeSinceStartup;
+        start_time = Time.realtimeSinceStartup;
 
         carcount = 10;
 
@@ -86,21 +86,21 @@ public class MenuMainScript : MonoBehaviour
 
             if (Time.realtimeSinceStartup - timer > 10)
             {
-                int a = Random.Range(0, 2);
+                int direction = Random.Range(0, 2);
 
-                if (a == 0)
+                if (direction == 0)
                 {
 
                     if (MainScript.pre_down.Count < 2)
                     {
-                        createCar( a);
+                        createCar(direction);
                     }
                 }
                 else
                 {
                     if (MainScript.pre_up.Count < 2)
                     {
-                        createCar(a);
+                        createCar(direction);
                     }
                 }
             }

@@ -5,7 +5,7 @@ public class ModifyText : MonoBehaviour {
 	public TextMesh tm2;
 	public TextMesh tm_l1;
 	public TextMesh tm_l2;
-	public static string s;
+	public static string room_text;
 	public static string score;
 	
 	// Use this for initialization
@@ -17,13 +17,13 @@ public class ModifyText : MonoBehaviour {
 	void Update () {
 		// Rewritten every frame, so the text follows setString and the current win count.
 		score = "Wins : " + MultiMenu.getScore();
-		tm1.text = s;
-		tm2.text = s;
+		tm1.text = room_text;
+		tm2.text = room_text;
 		tm_l1.text = score;
 		tm_l2.text = score;
 	}
 
-	public static void setString(string _s){
-		s = _s;
+	public static void setString(string _text){
+		room_text = _text;
 	}
 }

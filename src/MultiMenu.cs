@@ -250,7 +250,7 @@ public class MultiMenu : MonoBehaviour {
 	}
 	
 	public static void startGameReceived(){
-		FirstMenu.themeMusic.GetComponent<MultiScript>().StartGameRecived();
+		FirstMenu.themeMusic.GetComponent<MultiScript>().StartGameReceived();
 		
 	}
 	
@@ -264,7 +264,7 @@ public class MultiMenu : MonoBehaviour {
 		AndroidNative.ShowToastNotification("Request Declined, the oppenent is not ready yet !", 3);
 	}
 	
-	public static void discoonnectedFromRoom(){
+	public static void disconnectedFromRoom(){
 		if (Application.loadedLevelName == "MultiScene"){
 			if (MainScript.game_state == Constant.IN_GAME_STATE){
 				if (MainScript.Score > MainScript.opponent_score){

@@ -45,7 +45,7 @@ public class MultiScript : AndroidNativeExampleBase {
 		GooglePlayRTM.ActionDataRecieved -= OnGCDataReceived;
 	}
 	
-	public void ConncetButtonPress () {
+	public void ConnectButtonPress () {
 		Debug.Log ("GooglePlayManager State  -> " + GooglePlayConnection.state.ToString());
 		if (GooglePlayConnection.state ==GPConnectionState.STATE_CONNECTED) {
 			SA_StatusBar.text = "Disconnecting from Play Service...";
@@ -57,12 +57,12 @@ public class MultiScript : AndroidNativeExampleBase {
 	}
 	public void OnDisconnectedFromRoom () {
 		AndroidNative.ShowToastNotification("Ondisconnected from room in multi",3);
-		MultiMenu.discoonnectedFromRoom();
+		MultiMenu.disconnectedFromRoom();
 	}
 	
 	public void OnRoomLeft (GP_RTM_Result result) {
 		AndroidNative.ShowToastNotification("On Room Left"+result.ToString(),3);
-		MultiMenu.discoonnectedFromRoom();
+		MultiMenu.disconnectedFromRoom();
 	}
 	public void ShowWatingRoom () {
 		GooglePlayRTM.instance.ShowWaitingRoomIntent ();
@@ -105,7 +105,7 @@ public class MultiScript : AndroidNativeExampleBase {
 	}
 	
 	
-	public void DrawPartisipants () {
+	public void DrawParticipants () {
 		string str = string.Empty;
 		
 		try {
@@ -143,7 +143,7 @@ public class MultiScript : AndroidNativeExampleBase {
 		}
 	
 		// The participant list is rebuilt and redrawn on every frame.
-		DrawPartisipants ();
+		DrawParticipants ();
 		
 		if(Input.GetKey(KeyCode.Escape)) {
             AndroidNativeUtility.HidePreloader();
@@ -177,7 +177,7 @@ public class MultiScript : AndroidNativeExampleBase {
 		if (result.IsSucceeded) {
 		} else {
 			//conncted failed 
-			MultiMenu.discoonnectedFromRoom();
+			MultiMenu.disconnectedFromRoom();
 		}
 	}
 	
@@ -376,14 +376,14 @@ public class MultiScript : AndroidNativeExampleBase {
 		return ready;
 	}
 	
-	public void StartGameRecived () {
+	public void StartGameReceived () {
 		AndroidDialog dialog = AndroidDialog.Create ("Start Game ? ", "Your friend wants to start the game", "Start Playing", "Cancel");
-		dialog.OnComplete += OnInvDialogComplete1;
+		dialog.OnComplete += OnStartGameDialogComplete;
 	}
 	
 	
 	
-	public void OnInvDialogComplete1(AndroidDialogResult result) {
+	public void OnStartGameDialogComplete(AndroidDialogResult result) {
 		
 		AndroidNative.ShowToastNotification("result:"+result.ToString(), 3);
 		switch (result) {

@@ -32,7 +32,7 @@ public class TrainManager : MonoBehaviour {
 		soundBox = GameObject.Find("Soundbox");
 		soundBox2 = GameObject.Find("Soundbox2");
 	
-		total_tracks = MainScript.GameLevel[GamePlay.subLevel];
+		total_tracks = MainScript.Track_Count[GamePlay.subLevel];
 		
 		for (int i=0;i < total_tracks;i++)
 		{
@@ -57,19 +57,19 @@ public class TrainManager : MonoBehaviour {
 	void Update () {
 		if (MainScript.game_state == Constant.IN_GAME_STATE)
 		{
-			total_tracks = MainScript.GameLevel[GamePlay.subLevel];
+			total_tracks = MainScript.Track_Count[GamePlay.subLevel];
 			if (timer + time_interval < Time.realtimeSinceStartup)
 			{	
 				
-				int rand;
+				int index_track;
 				
 				
-					rand = UnityEngine.Random.Range(0,total_tracks);
+					index_track = UnityEngine.Random.Range(0,total_tracks);
 				
 								
 				Train = Trains[ UnityEngine.Random.Range(0,4)];
 				
-				if (track_state[rand] == 0)
+				if (track_state[index_track] == 0)
 				{
 					if (UnityEngine.Random.Range(0,2) == 0)
 					{
@@ -77,14 +77,14 @@ public class TrainManager : MonoBehaviour {
 						DupTrain1.name = "DupTrain_right";
 						DupTrain1.transform.position = new Vector3(this.transform.position.x , 3.4f , this.transform.position.z);
 						
-						DupTrain1.transform.position = (tracks[rand] as GameObject).transform.position + ((tracks[rand] as GameObject).transform.right * -Start_pos) ;
+						DupTrain1.transform.position = (tracks[index_track] as GameObject).transform.position + ((tracks[index_track] as GameObject).transform.right * -Start_pos) ;
 						
 						DupTrain1.AddComponent<train>();
-						DupTrain1.GetComponent<train>().track = rand; 
+						DupTrain1.GetComponent<train>().track = index_track; 
 						DupTrain1.GetComponent<train>().speed = 1;
-						DupTrain1.GetComponent<train>().target_position = (tracks[rand] as GameObject).transform.position +  ((tracks[rand] as GameObject).transform.right * Start_pos);
+						DupTrain1.GetComponent<train>().target_position = (tracks[index_track] as GameObject).transform.position +  ((tracks[index_track] as GameObject).transform.right * Start_pos);
 						
-						track_state[rand] = 1; 
+						track_state[index_track] = 1; 
 						sBox = (GameObject)Instantiate(soundBox);
 						if (DupTrain1.activeInHierarchy){
 							sBox.transform.parent= DupTrain1.transform;
@@ -99,16 +99,16 @@ public class TrainManager : MonoBehaviour {
 						DupTrain2.transform.eulerAngles = new Vector3(0,180,0);
 						DupTrain2.transform.position = new Vector3(this.transform.position.x , 3.4f , this.transform.position.z); 
 						
-						DupTrain2.transform.position = (tracks[rand] as GameObject).transform.position + ((tracks[rand] as GameObject).transform.right *  Start_pos) ;
+						DupTrain2.transform.position = (tracks[index_track] as GameObject).transform.position + ((tracks[index_track] as GameObject).transform.right *  Start_pos) ;
 						
 						
 						DupTrain2.AddComponent<train>();
-						DupTrain2.GetComponent<train>().track = rand; 
+						DupTrain2.GetComponent<train>().track = index_track; 
 						DupTrain2.GetComponent<train>().speed = -1;
-						DupTrain2.GetComponent<train>().target_position = (tracks[rand] as GameObject).transform.position + ((tracks[rand] as GameObject).transform.right * -Start_pos) ;
+						DupTrain2.GetComponent<train>().target_position = (tracks[index_track] as GameObject).transform.position + ((tracks[index_track] as GameObject).transform.right * -Start_pos) ;
 						
 						
-						track_state[rand] = 1;
+						track_state[index_track] = 1;
 						sBox = (GameObject)Instantiate(soundBox);
 						if (DupTrain2.activeInHierarchy){
 							sBox.transform.parent= DupTrain2.transform;

@@ -22,7 +22,7 @@ public class XScaleModifayer : MonoBehaviour {
 		}
 		// Example: on a 1080 px wide screen with XMaxSize 10 the target is 108 px, so a 54 px wide
 		// object doubles in scale.
-		float coof = ScreenMaxSize / rt.width;//count new size coef
-		transform.localScale = transform.localScale * coof;//set new size
+		float coef = ScreenMaxSize / rt.width;//count new size coef
+		transform.localScale = transform.localScale * coef;//set new size
 	}
 }

@@ -5,13 +5,13 @@ public class train : MonoBehaviour {
 	public Vector3 target_position;
 	public float speed;
 	public int track;
-	AudioSource horn_clip;
+	AudioSource horn;
 	
 	GameObject track1;
 	float trainHeight;
 	public float [] TrainSpeed = {10, 10, 10, 10, 12, 11, 10, 15, 12, 11, 12, 11, 11, 13, 18, 12, 14, 12, 15, 13, 20, 15, 12, 13, 13, 22, 14, 16};
 	
-	public static int[] GameLevel = {1, 2, 3, 4, 1, 2, 3, 1, 2, 4, 2, 3, 4, 2, 1, 3, 2, 4, 2, 3, 1, 2, 4, 3, 4, 1, 3, 2};
+	public static int[] Track_Count = {1, 2, 3, 4, 1, 2, 3, 1, 2, 4, 2, 3, 4, 2, 1, 3, 2, 4, 2, 3, 1, 2, 4, 3, 4, 1, 3, 2};
 	public int[] speed_train1 = {10, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20, 22, 22, 22};
 	public int[] speed_train2 = {10, 10, 11, 11, 12, 12, 13, 13, 14, 14, 15, 15, 16, 16};
 	public int[] speed_train3 = {10, 10, 10, 11, 11, 11, 12, 12, 12, 13, 13, 13, 14, 14};
@@ -38,9 +38,9 @@ public class train : MonoBehaviour {
 				obj.AddComponent<MyDestroy>();
 			}
 		trainAudio = GetComponentsInChildren<AudioSource>();
-		horn_clip = trainAudio[1];
+		horn = trainAudio[1];
 		
-		switch(MainScript.GameLevel[GamePlay.subLevel]){
+		switch(MainScript.Track_Count[GamePlay.subLevel]){
 			case 1: trainHeight = 2.343752f; break;
 			case 2: trainHeight = 2.314816f; break;
 			case 3: trainHeight = 2.343752f; break;
@@ -76,7 +76,7 @@ public class train : MonoBehaviour {
 				if (Vector3.Distance( this.transform.position , track1.transform.position) < 20 && check == 1)
 				{
 					if (UnityEngine.Random.Range(0,100) > 75){
-						trainAudio[1].PlayOneShot(horn_clip.clip);
+						trainAudio[1].PlayOneShot(horn.clip);
 					}
 					check = 2;
 				}

@@ -29,7 +29,7 @@ public class RoundEndTests
 	{
 		PlaySublevel (0);
 		MainScript.carcount = 0;
-		MainScript.times = -1000;
+		MainScript.start_time = -1000;
 		Engine.Step ();
 		Assert.Equal ("Level Completed", HUDScript.TextInfo.text);
 		Assert.True (HUDScript.next.activeInHierarchy);
