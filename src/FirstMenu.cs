@@ -187,7 +187,7 @@ public class FirstMenu : MonoBehaviour
 					string rateTitle = "Rate Us";
 					string rateMessage = "If you enjoy using Railroad Crossing, please take a moment to rate it. Thanks for your support!";
 					string url = "market://details?id=com.PeldaNo.Railroad";
-					AndroidRateUsPopUp androidRateUsPopUp = AndroidRateUsPopUp.Create (rateTitle, rateMessage, url);	
+					AndroidRateUsPopUp.Create (rateTitle, rateMessage, url);	
 				}
 				else if(rh.collider.gameObject == OptionsBack)
 				{

@@ -261,7 +261,7 @@ public class Gate : MonoBehaviour
 	IEnumerator RotateSignal(GameObject g, float startAngle, float endAngle, int gatestate,int y, string gateName)
 	{
 		
-		g.gameObject.collider.enabled=false;
+		g.collider.enabled=false;
 		float angle= startAngle;
 		if(startAngle>endAngle)
 		{
@@ -286,25 +286,25 @@ public class Gate : MonoBehaviour
 		// gateName picks the static state to set; any other name leaves the collider disabled.
 		if(gateName=="StartGateRight")
 		{
-			g.gameObject.collider.enabled=true;
+			g.collider.enabled=true;
 			StartGateRight=gatestate;
 			
 		}
 		else if(gateName=="StartGateLeft")
 		{
-			g.gameObject.collider.enabled=true;
+			g.collider.enabled=true;
 			StartGateLeft=gatestate;
 			
 		}
 		else if(gateName=="EndGateRight")
 		{
-			g.gameObject.collider.enabled=true;
+			g.collider.enabled=true;
 			EndGateRight=gatestate;
 			
 		}
 		else if(gateName=="EndGateLeft")
 		{
-			g.gameObject.collider.enabled=true;
+			g.collider.enabled=true;
 			EndGateLeft=gatestate;
 		}
 		

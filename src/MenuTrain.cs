@@ -30,11 +30,9 @@ public class MenuTrain : MonoBehaviour
 
             if (Vector3.Distance(transform.position, GameObject.Find("track_1").transform.position) < 20 && check == 1)
             {
-                AudioSource[] g = new AudioSource[3];
-                g = GetComponentsInChildren<AudioSource>();
-                AudioSource a = g[1];
+                AudioSource[] sounds = GetComponentsInChildren<AudioSource>();
                 if (Random.Range(0, 100) > 75)
-                    g[1].PlayOneShot(a.clip);
+                    sounds[1].PlayOneShot(sounds[1].clip);
                 check = 2;
 
             }

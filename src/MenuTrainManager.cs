@@ -95,11 +95,9 @@ public class MenuTrainManager : MonoBehaviour {
 
 						sBox = (GameObject)Instantiate(soundBox);
 						if(DupTrain1.activeInHierarchy){
-						AudioSource[] sList= new AudioSource[3];
 						// Parented to the train so the sound follows it.
 						sBox.transform.parent = DupTrain1.transform;
 						sBox.transform.position = sBox.transform.parent.position;
-						sList = sBox.GetComponents<AudioSource>();
 						sBox.audio.Play();
 						}
 					}else{
@@ -118,10 +116,8 @@ public class MenuTrainManager : MonoBehaviour {
 
 						sBox = (GameObject)Instantiate(soundBox);
 						if(DupTrain2.activeInHierarchy){
-							AudioSource[] sList= new AudioSource[3];
 							sBox.transform.parent = DupTrain2.transform;
 							sBox.transform.position = sBox.transform.parent.position;
-							sList = sBox.GetComponents<AudioSource>();
 							sBox.audio.Play();
 						}
 					}

@@ -97,7 +97,7 @@ public class Move : MonoBehaviour {
 						}else{
 							timer = Time.realtimeSinceStartup;}		
 					}
-			} else {}
+			}
 
 		if (direction == 1) {
 					if (state_up == 0) {
@@ -152,7 +152,7 @@ public class Move : MonoBehaviour {
 						}else{
 							timer = Time.realtimeSinceStartup;}
 					}
-			} else {}
+			}
 		
 	}
 	}

@@ -135,7 +135,7 @@ public class MultiMenu : MonoBehaviour {
 					SA_Singleton< AndroidGoogleAnalytics>.instance.SendEvent("Menu","Click","RateIt");
 					string Message = "If you enjoy using Railroad Crossing, please take a moment to rate it. Thanks for your support!";
 					string url ="market://details?id=com.PeldaNo.Railroad";
-					AndroidRateUsPopUp dialog = AndroidRateUsPopUp.Create ("Rate Us", Message, url);
+					AndroidRateUsPopUp.Create ("Rate Us", Message, url);
 				}
 				else if(rh.collider.gameObject == OptionsBack)
 				{

@@ -94,9 +94,8 @@ public class MultiScript : AndroidNativeExampleBase {
 	/// RELIABLE delivery is used so that command words are not lost.
 	/// </summary>
 	public void SendHello (string s) {	
-		string str = s;
 		UTF8Encoding encoding = new UTF8Encoding();
-		byte[] bytes = encoding.GetBytes(str);
+		byte[] bytes = encoding.GetBytes(s);
 		GooglePlayRTM.instance.SendDataToAll (bytes, GP_RTM_PackageType.RELIABLE);
 	}
 	 
@@ -111,7 +110,6 @@ public class MultiScript : AndroidNativeExampleBase {
 		try {
 		
 			UpdateGameState ("Room State: " + GooglePlayRTM.instance.currentRoom.status.ToString());
-			int i = 0;
 			
 			foreach (GP_Partisipant p in GooglePlayRTM.instance.currentRoom.partisipants) {
 				
@@ -119,7 +117,6 @@ public class MultiScript : AndroidNativeExampleBase {
 				
 				str = str + "\nn:" + (template != null ? template.name : p.name);
 				
-				i++;
 			}
 		} catch (System.Exception ex) {
 			// Once a participant read fails, count stays at -1 and Update stops counting.
@@ -323,7 +320,6 @@ public class MultiScript : AndroidNativeExampleBase {
 	}
 	
 	public string getParticipantName () {
-		int i = 0;
 		foreach (GP_Partisipant p in GooglePlayRTM.instance.currentRoom.partisipants) {
 			// Returns only the first participant's name, or "no participants" when the room is
 			// empty.
@@ -353,8 +349,6 @@ public class MultiScript : AndroidNativeExampleBase {
 		
 		foreach (GP_Partisipant p in GooglePlayRTM.instance.currentRoom.partisipants) {
 			
-			GooglePlayerTemplate template = GooglePlayManager.instance.GetPlayerById(p.playerId);
-		
 			// Both statuses are compared by their enum names, so renamed constants would never
 			// match.
 			if (p.status.ToString() != "STATUS_JOINED") {

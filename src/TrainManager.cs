@@ -61,10 +61,7 @@ public class TrainManager : MonoBehaviour {
 			if (timer + time_interval < Time.realtimeSinceStartup)
 			{	
 				
-				int index_track;
-				
-				
-					index_track = UnityEngine.Random.Range(0,total_tracks);
+				int index_track = UnityEngine.Random.Range(0,total_tracks);
 				
 								
 				Train = Trains[ UnityEngine.Random.Range(0,4)];
@@ -77,12 +74,12 @@ public class TrainManager : MonoBehaviour {
 						DupTrain1.name = "DupTrain_right";
 						DupTrain1.transform.position = new Vector3(this.transform.position.x , 3.4f , this.transform.position.z);
 						
-						DupTrain1.transform.position = (tracks[index_track] as GameObject).transform.position + ((tracks[index_track] as GameObject).transform.right * -Start_pos) ;
+						DupTrain1.transform.position = tracks[index_track].transform.position + (tracks[index_track].transform.right * -Start_pos) ;
 						
 						DupTrain1.AddComponent<train>();
 						DupTrain1.GetComponent<train>().track = index_track; 
 						DupTrain1.GetComponent<train>().speed = 1;
-						DupTrain1.GetComponent<train>().target_position = (tracks[index_track] as GameObject).transform.position +  ((tracks[index_track] as GameObject).transform.right * Start_pos);
+						DupTrain1.GetComponent<train>().target_position = tracks[index_track].transform.position +  (tracks[index_track].transform.right * Start_pos);
 						
 						track_state[index_track] = 1; 
 						sBox = (GameObject)Instantiate(soundBox);
@@ -99,13 +96,13 @@ public class TrainManager : MonoBehaviour {
 						DupTrain2.transform.eulerAngles = new Vector3(0,180,0);
 						DupTrain2.transform.position = new Vector3(this.transform.position.x , 3.4f , this.transform.position.z); 
 						
-						DupTrain2.transform.position = (tracks[index_track] as GameObject).transform.position + ((tracks[index_track] as GameObject).transform.right *  Start_pos) ;
+						DupTrain2.transform.position = tracks[index_track].transform.position + (tracks[index_track].transform.right *  Start_pos) ;
 						
 						
 						DupTrain2.AddComponent<train>();
 						DupTrain2.GetComponent<train>().track = index_track; 
 						DupTrain2.GetComponent<train>().speed = -1;
-						DupTrain2.GetComponent<train>().target_position = (tracks[index_track] as GameObject).transform.position + ((tracks[index_track] as GameObject).transform.right * -Start_pos) ;
+						DupTrain2.GetComponent<train>().target_position = tracks[index_track].transform.position + (tracks[index_track].transform.right * -Start_pos) ;
 						
 						
 						track_state[index_track] = 1;

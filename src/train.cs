@@ -17,7 +17,7 @@ public class train : MonoBehaviour {
 	public int[] speed_train3 = {10, 10, 10, 11, 11, 11, 12, 12, 12, 13, 13, 13, 14, 14};
 	public int[] speed_train4 = {10, 10, 10, 10, 11, 11, 11, 11, 12, 12, 12, 12, 13, 13};
 	
-	AudioSource [] trainAudio = new AudioSource[3];
+	AudioSource [] trainAudio;
 	
 	int check =1;
 	
