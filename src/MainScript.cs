@@ -38,7 +38,7 @@ public class MainScript : MonoBehaviour
     public static GameObject[] Train_Signal_right;
     public static GameObject[] Train_Signal_left;
 
-    //game varaible
+    //game variables
     public static int Score;
     public static float start_time;
     public static float time_left;
@@ -191,7 +191,7 @@ public class MainScript : MonoBehaviour
     }
 	void Update ()
     {
-        //SHOWING ADD IS HERE
+        //SHOWING ADS IS HERE
         if (FirstMenu.isPaid == false) {
 
             if (isAd) { //showing
@@ -295,7 +295,6 @@ public class MainScript : MonoBehaviour
             {
                 select_direction = Random.Range(0, 2);
                 select_texture = Random.Range(1, 4);
-				//small change on no of cars spawned at a time.
     			if (select_direction == 0) {
                     
     					if (pre_down.Count < 2) {

@@ -173,7 +173,7 @@ public class MultiScript : AndroidNativeExampleBase {
 	public void OnWaitingRoomClosed (AndroidActivityResult result) {
 		if (result.IsSucceeded) {
 		} else {
-			//conncted failed 
+			//connection failed
 			MultiMenu.disconnectedFromRoom();
 		}
 	}
@@ -331,7 +331,7 @@ public class MultiScript : AndroidNativeExampleBase {
 	}
 	
 	
-	///mathod will stop loading on 10 secs
+	///method will stop loading after 10 secs
 	public void stopLoadingFunction () {
 		StartCoroutine ("stopLoading");
 	}
