@@ -255,9 +255,9 @@ public class HUDScript : MonoBehaviour {
 						MainScript.Score=0;
 						MultiMenu.isInvited = true;
 						Application.LoadLevel("MultiMenu");
-						// LoadLevel takes effect at the end of the frame, so the hello is sent
+						// LoadLevel takes effect at the end of the frame, so start_game is sent
 						// from the current scene before the switch.
-						FirstMenu.themeMusic.GetComponent<MultiScript>().SendHello("start_game");
+						FirstMenu.themeMusic.GetComponent<MultiScript>().SendData("start_game");
 						AndroidNativeUtility.ShowPreloader("Loading..", "Waiting for reply from the player");
 					}
 					if (rin.collider.gameObject == home) {

@@ -244,7 +244,7 @@ public class MainScript : MonoBehaviour
                     Score = 0;
 					if (GamePlay.level == 2)
 					{
-						FirstMenu.themeMusic.GetComponent<MultiScript>().SendHello("end");
+						FirstMenu.themeMusic.GetComponent<MultiScript>().SendData("end");
 					}
 					try {
 						if (FirstMenu.isPaid == false) {
@@ -477,7 +477,7 @@ public class MainScript : MonoBehaviour
         {
             game_state = (int)GameState.MultiOver;
 				if(multi_game_end_state == 0){
-					FirstMenu.themeMusic.GetComponent<MultiScript>().SendHello("end");
+					FirstMenu.themeMusic.GetComponent<MultiScript>().SendData("end");
 				}else if(multi_game_end_state == (int)MultiGameEndState.OppCrash){
 					MultiMenu.setScore(MultiMenu.getScore() + 1);
 					
@@ -488,7 +488,7 @@ public class MainScript : MonoBehaviour
 					}else if(Score == opponent_score){
 						multi_game_end_state = (int)MultiGameEndState.Tie;
 					}
-					FirstMenu.themeMusic.GetComponent<MultiScript>().SendHello("end");
+					FirstMenu.themeMusic.GetComponent<MultiScript>().SendData("end");
 				}
 			}
     }
@@ -575,7 +575,7 @@ public class MainScript : MonoBehaviour
     }
     public static void sendScore(int _score) {//to send the score of player to opponent
         if (Application.loadedLevelName == "MultiScene") {
-            FirstMenu.themeMusic.GetComponent<MultiScript>().SendHello("" + _score);
+            FirstMenu.themeMusic.GetComponent<MultiScript>().SendData("" + _score);
         }
     }
 }

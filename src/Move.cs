@@ -168,7 +168,7 @@ public class Move : MonoBehaviour {
 				// Only a train hit sets PlayerCrash and sends "lost". A gate hit just ends the game.
 				MainScript.multi_game_end_state = (int)MultiGameEndState.PlayerCrash;
 				MainScript.endGame();
-				FirstMenu.themeMusic.GetComponent<MultiScript>().SendHello("lost");
+				FirstMenu.themeMusic.GetComponent<MultiScript>().SendData("lost");
 			}
 		}
 	}

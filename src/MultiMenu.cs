@@ -143,7 +143,7 @@ public class MultiMenu : MonoBehaviour {
 				else if(rh.collider.gameObject == MultiStartButton)
 				{
 					if (multi_game_state >= 1 && start_ok == true){
-						FirstMenu.themeMusic.GetComponent<MultiScript>().SendHello("start_game");
+						FirstMenu.themeMusic.GetComponent<MultiScript>().SendData("start_game");
 						AndroidNativeUtility.ShowPreloader("Waiting for connection"," Please Wait...");
 					}
 				}

@@ -93,7 +93,7 @@ public class MultiScript : AndroidNativeExampleBase {
 	/// <summary>
 	/// RELIABLE delivery is used so that command words are not lost.
 	/// </summary>
-	public void SendHello (string s) {	
+	public void SendData (string s) {	
 		UTF8Encoding encoding = new UTF8Encoding();
 		byte[] bytes = encoding.GetBytes(s);
 		GooglePlayRTM.instance.SendDataToAll (bytes, GP_RTM_PackageType.RELIABLE);
@@ -384,7 +384,7 @@ public class MultiScript : AndroidNativeExampleBase {
 		case AndroidDialogResult.YES:
 
 			// "start_game_now" is sent before the scene load so the other side can follow.
-			SendHello ("start_game_now");
+			SendData ("start_game_now");
 			MainScript.resetValues();
 			UnityEngine.Application.LoadLevel ("MultiScene");
 			AndroidNative.ShowToastNotification ("result2:" + result.ToString (), 3);
@@ -392,14 +392,14 @@ public class MultiScript : AndroidNativeExampleBase {
 			
 		case AndroidDialogResult.NO:
 			
-			SendHello ("decline");
+			SendData ("decline");
 			break;
 		}
 
 		// Every other dialog result also counts as a refusal. NO already sent "decline" in the
 		// switch.
 		if (result == AndroidDialogResult.DECLINED ||result == AndroidDialogResult.CLOSED ||result == AndroidDialogResult.RATED ||result == AndroidDialogResult.REMIND ) {
-			SendHello("decline");
+			SendData("decline");
 			AndroidNative.ShowToastNotification("result:"+result.ToString(), 3);
 		}
 	}
